@@ -1725,7 +1725,7 @@ namespace Flycatcher
             Legs[] legs;
             // Facing right draws legs 3 pixels further left than facing left, to line up with the
             // unflipped body.
-            if (level.player.spiderState == SpiderState.standing || level.player.spiderState == SpiderState.none
+            if (level.player.spiderState == SpiderState.standing || level.player.spiderState == SpiderState.walking
                 || level.player.spiderState == SpiderState.jumping)
             {
                 if (level.player.faceRight) //if the spider faces right it is drawn as it is,

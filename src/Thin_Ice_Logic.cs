@@ -360,7 +360,6 @@ namespace Flycatcher
             centre = new Vector2(0, 2);
         }
     }
-    public enum MenuChoiceTypes { StartGame, ChooseLevel, Options,Signs, Credits, ExitGame,HighScores, PurchaseGame,RestartLevel,ExitLevel, Music, SoundEffects }
     public class MenuChoice
     {
         public MenuChoiceTypes menuType;
@@ -699,11 +698,6 @@ namespace Flycatcher
             camerTrans = Matrix.CreateTranslation(-640, -400, 0) * Matrix.CreateScale(3f / (float)level.player.zoom, 3f / (float)level.player.zoom, 1) * Matrix.CreateTranslation(new Vector3(640, 400, 0));
         }
     }
-    /// <summary>
-    /// The values are base offsets for GetSignInfo. Adding signTypeB selects the text, so controls
-    /// 1 + 2 = case 3. Sign lookups depend on these values.
-    /// </summary>
-    public enum SignTypeA{controls = 1, secrets = 6, terrain=18,beetles=26,fly=16,wasps=37,fireflies=46,hornets=56}
     public class Signpost
     {
         public string information;

@@ -186,7 +186,7 @@ namespace Flycatcher
         private void LoadMap(string path)
         {
             List<string> lines = new List<string>();
-            using (StreamReader reader = new StreamReader(path))
+            using (StreamReader reader = new StreamReader(TitleContainer.OpenStream(path)))
             {
                 string line = reader.ReadLine();
                 // Every line must match the first line's width. A mismatch throws, naming the

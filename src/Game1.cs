@@ -1128,6 +1128,13 @@ namespace Flycatcher
                     {
                         global.gameState = GameState.LoadMainMenu;
                     }
+                    if (GamePad.GetState(whocontrols).Buttons.X == ButtonState.Pressed &&
+                    previousGamePadState.Buttons.X == ButtonState.Released)
+                    {
+                        // The scoreboard opens on the board of the level chosen.
+                        scoreBoardNum = global.levelNum;
+                        global.gameState = GameState.LoadScoreBoards;
+                    }
                     break;
                 //20.
                 case GameState.PauseMenuSigns:
@@ -1163,6 +1170,8 @@ namespace Flycatcher
             // The previous state is read after all states have run, so every press test this frame
             // compares against last frame.
             previousGamePadState = GamePad.GetState(whocontrols, GamePadDeadZone.IndependentAxes);
+            // XACT applies cue variables to playing cues, and retires finished cues, only here.
+            global.audioEngine.Update();
             base.Update(gameTime);
         }
 

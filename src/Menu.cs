@@ -564,9 +564,9 @@ namespace Flycatcher
             // clamped here.
             currentSign = (int)MathHelper.Clamp(currentSign, 0, 24);
 
-            // A opens the chosen sign only when its read flag is false. When it is true, A does
-            // nothing.
-            if (currentPadState.Buttons.A == ButtonState.Pressed && previousPadState.Buttons.A == ButtonState.Released && !global.signPosts[currentSign].read)
+            // A opens the chosen sign only once it has been read in a level. An unread sign stays
+            // closed.
+            if (currentPadState.Buttons.A == ButtonState.Pressed && previousPadState.Buttons.A == ButtonState.Released && global.signPosts[currentSign].read)
             {
                 if (global.gameState == GameState.MenuSign)
                 {

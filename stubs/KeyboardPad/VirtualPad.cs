@@ -58,6 +58,8 @@ namespace KeyboardPad
             if (index < 0)
                 throw new InvalidOperationException("SDL could not attach the virtual game controller.");
             joystick = SDL_JoystickOpen(index);
+            SetAxis(LeftTrigger, 0);
+            SetAxis(RightTrigger, 0);
         }
 
         public void SetButton(int button, bool pressed)
@@ -70,6 +72,9 @@ namespace KeyboardPad
         /// </summary>
         public void SetAxis(int axis, float value)
         {
+            // SDL maps a trigger's whole axis range onto 0 to 1, so a released trigger is the axis' minimum.
+            if (axis == LeftTrigger || axis == RightTrigger)
+                value = value * 2 - 1;
             SDL_JoystickSetVirtualAxis(joystick, axis, (short)(Math.Clamp(value, -1f, 1f) * short.MaxValue));
         }
     }

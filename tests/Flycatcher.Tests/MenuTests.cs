@@ -122,6 +122,7 @@ namespace Flycatcher.Tests
                 g.Press(VirtualPad.X);
                 Assert.Equal(GameState.GameSign, g.State);
                 Assert.True(g.Global.signRead[0]);
+                Assert.DoesNotContain(g.Global.signPosts, sign => sign.information.StartsWith("Error"));
                 g.Press(VirtualPad.B);
                 Assert.Equal(GameState.PlayingGame, g.State);
 

@@ -13,9 +13,16 @@ namespace Flycatcher.Tests
             {
                 g.StartLevel(1);
                 Assert.Equal(4, g.Level.requiredBugs);
-                Assert.True(g.Shoot(g.Level.enemies[0]));
+                // One fly in reach a shot: the others wait in the top right corner, beyond the
+                // web's 500 pixels, so one web cannot catch two.
+                Enemy[] flies = g.Level.enemies.ToArray();
+                Rectangle home = flies[1].container, corner = new Rectangle(1020, 60, 120, 120);
+                for (int i = 1; i < flies.Length; i++)
+                    flies[i].container = flies[i].position = corner;
+                Assert.True(g.Shoot(flies[0]));
                 Assert.Equal(2, g.Level.multiplier);
-                Assert.True(g.Shoot(g.Level.enemies[0]));
+                flies[1].container = flies[1].position = home;
+                Assert.True(g.Shoot(flies[1]));
                 Assert.Equal(4, g.Level.multiplier);
                 Assert.Equal(2, g.Level.requiredBugs);
                 Assert.Equal(2, g.Level.totalBugs);

@@ -34,7 +34,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public GamerPrivileges Privileges { get; } = new GamerPrivileges();
 
-        internal static void RaiseSignedIn(SignedInGamer gamer)
+        internal static void RaiseSignedIn()
         {
             SignedIn?.Invoke(null, new SignedInEventArgs());
         }
@@ -89,7 +89,7 @@ namespace Microsoft.Xna.Framework.GamerServices
             string gamertag = Environment.GetEnvironmentVariable("GAMERTAG");
             SignedInGamer gamer = new SignedInGamer { Gamertag = string.IsNullOrEmpty(gamertag) ? Environment.UserName : gamertag };
             Gamer.SignedInGamers[PlayerIndex.One] = gamer;
-            SignedInGamer.RaiseSignedIn(gamer);
+            SignedInGamer.RaiseSignedIn();
         }
 
         /// <summary>

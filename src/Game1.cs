@@ -288,8 +288,7 @@ namespace Flycatcher
                             using (StreamReader reader = new StreamReader(stream))
                             {
                                 // Lines are read in exactly the order Save writes them; a missing
-                                // or non-numeric line throws, the catch below swallows it, and
-                                // loaded stays false.
+                                // or non-numeric line throws, and the catch below ends the load.
                                 global.highestLevel = int.Parse(reader.ReadLine());
                                 // Only a saved highest level above 1 moves the current level;
                                 // otherwise the current level is left as it is.
@@ -308,8 +307,6 @@ namespace Flycatcher
                                 }
                                 global.totalScore = int.Parse(reader.ReadLine());
                                 global.totalScoreCheck = int.Parse(reader.ReadLine());
-                                // loaded is only set once the whole options file has been read, so
-                                // the splash screen keeps calling Load until it succeeds.
                                 loaded = true;
                             }
                         });
@@ -334,7 +331,8 @@ namespace Flycatcher
             }
             catch (System.Exception)
             {
-                //errors while loading are ignored.
+                //a save that cannot be read keeps what was read so far, and the game goes on.
+                loaded = true;
             }
 
         }
@@ -362,9 +360,12 @@ namespace Flycatcher
 
         void CheckSignIn(object sender, SignedInEventArgs e)
         {
-            mPlayer = Gamer.SignedInGamers[whocontrols];
-            userName = mPlayer.Gamertag;
-            global.fileName_options = userName;
+            if (Gamer.SignedInGamers[whocontrols] != null)
+            {
+                mPlayer = Gamer.SignedInGamers[whocontrols];
+                userName = mPlayer.Gamertag;
+                global.fileName_options = userName;
+            }
         }
         void SignOut(object sender, SignedOutEventArgs e)
         {
@@ -687,14 +688,15 @@ namespace Flycatcher
                                 mPlayer = Gamer.SignedInGamers[whocontrols]; //append this instance of the signedin gamer into the object mplayer
                                 userName = mPlayer.Gamertag; //assign the gamertag to the username
                                 global.fileName_options = userName; //assign the filename of the option save data to the options file.
-                                PromptMe(); //let the user choose the storage device.
-                                saveDeviceSelected = true;
+                                if (saveDevice == null)
+                                {
+                                    PromptMe(); //let the user choose the storage device.
+                                }
                             }
                             break;
                         }
                     }
-                    // Load runs every frame once a device is chosen, until a load finishes and
-                    // sets loaded.
+                    // Load runs once a device is chosen, and sets loaded.
                     if (saveDeviceSelected)
                     {
                         Load();

@@ -120,13 +120,14 @@ namespace Flycatcher
 
             //storage for the players savefile
             levelScores = new int[60];
-            // There is one slot per level, 60 in all, and each score and its check start at 0.
+            // There is one slot per level, 60 in all; each score starts at 0 with the check of 0.
             levelScoresCheck = new int[60];
             for (int i = 0; i < 60; i++)
             {
                 levelScores[i] = 0;
-                levelScoresCheck[i] = 0;
+                levelScoresCheck[i] = GenerateScoreCheck(0);
             }
+            totalScoreCheck = GenerateScoreCheck(totalScore);
 
             // userNames and highScores are parallel arrays of 610 entries. Names default to "_".
             userNames = new string[610];

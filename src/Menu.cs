@@ -125,9 +125,8 @@ namespace Flycatcher
 
             //Start the selection at 0
             currentSelection = 0;
-            // Only the splash-screen state skips the highlight. Every other state must have filled
-            // menuChoices in the switch above, or indexing it here fails.
-            if (gameState != GameState.SplashScreen)
+            // The splash-screen and playing states have no choices, so nothing is highlighted.
+            if (menuChoices != null)
             {
                 //set the first menu option to gold
                 menuChoices[currentSelection].menuColour = Color.Yellow;

@@ -572,7 +572,7 @@ namespace Flycatcher
                 {
                     speed.Y += 0.1f*speedAdjust;
                 }
-                if (speed.Y < 0f && rope.ropeState == RopeState.taut)
+                else if (speed.Y < 0f && rope.ropeState == RopeState.taut)
                 {
                     speed.Y += 0.08f*speedAdjust;
                 }
@@ -582,7 +582,7 @@ namespace Flycatcher
                     {
                         speed.Y += 0.1f*speedAdjust;
                     }
-                    if (speed.Y < 0f)
+                    else if (speed.Y < 0f)
                     {
                         speed.Y += 0.08f*speedAdjust;
                     }
@@ -826,8 +826,9 @@ namespace Flycatcher
 
             // Speed is replaced by its component along the tangent, which drops any radial part,
             // while helpRotate adds or removes speed each frame.
-            speed.X = (speed.Length() + helpRotate) * (float)Math.Cos(degree) * -rope.ropeVector.Y;
-            speed.Y = (speed.Length() + helpRotate) * (float)Math.Cos(degree) * rope.ropeVector.X;
+            float swingSpeed = (speed.Length() + helpRotate) * (float)Math.Cos(degree);
+            speed.X = swingSpeed * -rope.ropeVector.Y;
+            speed.Y = swingSpeed * rope.ropeVector.X;
         }
 
         void SwingOnRopeClockwise()
@@ -835,8 +836,9 @@ namespace Flycatcher
             ////////////////Degree calculation////////////
             float degree = (float)Math.Acos(Vector2.Dot(new Vector2(rope.ropeVector.Y, -rope.ropeVector.X), Vector2.Normalize(speed)));
 
-            speed.X = (speed.Length() + helpRotate) * (float)Math.Cos(degree) * rope.ropeVector.Y;
-            speed.Y = (speed.Length() + helpRotate) * (float)Math.Cos(degree) * -rope.ropeVector.X;
+            float swingSpeed = (speed.Length() + helpRotate) * (float)Math.Cos(degree);
+            speed.X = swingSpeed * rope.ropeVector.Y;
+            speed.Y = swingSpeed * -rope.ropeVector.X;
         }
 
 

@@ -56,6 +56,8 @@ namespace Flycatcher.Tests
                     {
                         GameHost host = new GameHost { Saves = saves ?? Path.Combine(Path.GetTempPath(), "flycatcher-tests", Guid.NewGuid().ToString("N")) };
                         Environment.SetEnvironmentVariable("EASYSTORAGE_ROOT", host.Saves);
+                        // Each game starts as the program does, before any save device is chosen.
+                        Global.SaveDevice = null;
                         host.Game = new Game1 { IsFixedTimeStep = false };
                         host.platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Game);
                         host.pumpEvents = host.platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -31,6 +31,9 @@ namespace Flycatcher.Tests
                 Assert.Equal("Continue", g.Menu.menuChoices[0].menuString);
                 g.Choose(MenuChoiceTypes.StartGame);
                 Assert.Equal(3, g.Level.levelNum);
+
+                // The playing state has no choices to highlight.
+                Assert.Equal(GameState.PlayingGame, new Menu(g.Global, GameState.PlayingGame, false).gameState);
             });
         }
 

@@ -26,8 +26,12 @@ namespace Flycatcher.Tests
                 g.Press(VirtualPad.A);
                 for (int i = 0; i < 90; i++)
                 {
+                    float fall = g.Spider.speed.Y;
                     g.Frame();
                     top = Math.Min(top, g.Spider.position.Y);
+                    // Falling through the air gains 0.1 a frame.
+                    if (fall > 0 && g.Spider.speed.Y > 0)
+                        Assert.Equal(fall + 0.1f, g.Spider.speed.Y, 0.001f);
                 }
                 Assert.True(top < ground - 50);
                 Assert.InRange(g.Spider.position.Y, ground - 2, ground + 2);
@@ -51,7 +55,14 @@ namespace Flycatcher.Tests
                 g.Pad.SetAxis(VirtualPad.LeftY, 0);
 
                 g.Pad.SetAxis(VirtualPad.LeftX, 1);
-                g.Frames(30);
+                for (int i = 0; i < 30; i++)
+                {
+                    Vector2 rope = g.Spider.rope.ropeVector;
+                    g.Frame();
+                    // A swing on the taut rope moves the spider across the rope, never along it.
+                    if (g.Spider.rope.ropeState == RopeState.taut)
+                        Assert.Equal(0, Vector2.Dot(g.Spider.speed, rope), 0.000001f);
+                }
                 g.Pad.SetAxis(VirtualPad.LeftX, 0);
                 Assert.Equal(SpiderState.swinging, g.Spider.spiderState);
                 Assert.True(g.Spider.position.X > start.X + 10);

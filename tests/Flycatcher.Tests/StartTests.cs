@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using EasyStorage;
 using KeyboardPad;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -16,11 +17,24 @@ namespace Flycatcher.Tests
             {
                 Assert.Equal(GameState.PreSplash, g.State);
                 Assert.True(g.FramesUntil(() => g.State == GameState.SplashScreen, 300));
-                g.Press(VirtualPad.Start);
+                // Start held for several frames asks for a save device once.
+                g.Pad.SetButton(VirtualPad.Start, true);
+                g.Frames(3);
+                g.Pad.SetButton(VirtualPad.Start, false);
                 Assert.True(g.FramesUntil(() => g.State == GameState.MainMenu, 10));
+                Assert.Single(g.Game.Components.OfType<SharedSaveDevice>());
                 Assert.Equal("Tester", Gamer.SignedInGamers[PlayerIndex.One].Gamertag);
                 Assert.Equal("Tester", g.Global.fileName_options);
                 Assert.True(Global.SaveDevice.IsReady);
+                // Scores never played pass their own check.
+                Assert.True(g.Global.CheckScores(g.Global.levelScores[0], g.Global.levelScoresCheck[0]));
+                Assert.True(g.Global.CheckScores(g.Global.totalScore, g.Global.totalScoreCheck));
+
+                // A sign-in on a controller other than the controlling one leaves the profile as it is.
+                g.Set("whocontrols", PlayerIndex.Two);
+                g.Call("CheckSignIn", null, new SignedInEventArgs());
+                Assert.Equal("Tester", g.Global.fileName_options);
+                g.Set("whocontrols", PlayerIndex.One);
 
                 Assert.Equal("Purchase Game", g.Menu.menuChoices.Last().menuString);
                 g.Choose(MenuChoiceTypes.PurchaseGame);
@@ -68,6 +82,14 @@ namespace Flycatcher.Tests
                 g.StartToMainMenu();
                 Assert.Equal(0, g.Global.levelScores[0]);
                 Assert.True(g.Global.signPosts[0].read);
+            }, saves);
+
+            // A cut-short save does not hold the game on the splash screen.
+            File.WriteAllLines(options, lines.Take(10));
+            GameHost.Play(g =>
+            {
+                g.StartToMainMenu();
+                Assert.Equal(GameState.MainMenu, g.State);
             }, saves);
         }
     }

@@ -916,7 +916,7 @@ namespace Flycatcher
             // ms is shown as 123.
             timeBonusString = (timeBonus / 1000).ToString();
 
-            multiplierBonusString = (multiplier - 1).ToString();
+            multiplierBonusString = multiplier.ToString();
 
             // Stamina is worth 5 points per unit, truncated. A stamina of 40.7 gives 203.
             staminaBonus = (int)(player.stamina * 5);

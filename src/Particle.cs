@@ -71,7 +71,7 @@ namespace Flycatcher
                     break;
                 case ParticleTypes.Fire:
                     pos = new Vector2(emitter.pos.X + emitter.GetRandomInt(-20, 20), emitter.pos.Y + 20);
-                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 70), (emitter.GetRandomInt(-10, -5) / 15));
+                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 70f), (emitter.GetRandomInt(-10, -5) / 15f));
                     colour = Color.OrangeRed;
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 55);
@@ -84,7 +84,7 @@ namespace Flycatcher
                     break;
                 case ParticleTypes.Firefly:
                     pos = new Vector2(emitter.pos.X + emitter.GetRandomInt(-2, 2), emitter.pos.Y);
-                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 70), (emitter.GetRandomInt(-10, -5) / 15));
+                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 70f), (emitter.GetRandomInt(-10, -5) / 15f));
                     colour = Color.OrangeRed;
                     active = true;
                     lifespan = emitter.GetRandomInt(25, 50);
@@ -180,7 +180,7 @@ namespace Flycatcher
                     break;
                 case ParticleTypes.b:
                     pos = new Vector2(emitter.pos.X + emitter.GetRandomInt(-5, 5), emitter.pos.Y + emitter.GetRandomInt(-5, 5));
-                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 5), (emitter.GetRandomInt(-1, 1) / 5));
+                    speed = new Vector2((emitter.GetRandomInt(-1, 1) / 5f), (emitter.GetRandomInt(-1, 1) / 5f));
                     colour = Color.Black;
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 50);

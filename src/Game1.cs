@@ -310,6 +310,12 @@ namespace Flycatcher
                                 loaded = true;
                             }
                         });
+                }
+                else loaded = true;
+                // The scoreboards are shared by every profile, so they are read even when this
+                // profile has no save of its own yet.
+                if (Global.SaveDevice.FileExists(Global.containerName, Global.fileName_awards))
+                {
                     Global.SaveDevice.Load(Global.containerName,
                         Global.fileName_awards,
                         delegate (Stream stream)
@@ -327,7 +333,6 @@ namespace Flycatcher
                             }
                         });
                 }
-                else loaded = true;
             }
             catch (System.Exception)
             {

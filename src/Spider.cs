@@ -191,6 +191,11 @@ namespace Flycatcher
         }
         private void CheckSigns()
         {
+            // The sign being read stays selected until the player returns to the level.
+            if (level.@global.gameState == GameState.GameSign)
+            {
+                return;
+            }
             // Reset every frame; if several signs overlap, the last one in signsOnLevel wins.
             selectedsign = -1;
             foreach (int i in level.signsOnLevel)

@@ -1,5 +1,6 @@
 using System.Reflection;
 using KeyboardPad;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
@@ -128,6 +129,18 @@ namespace Flycatcher.Tests
                 Assert.DoesNotContain(g.Global.signPosts, sign => sign.information.StartsWith("Error"));
                 g.Press(VirtualPad.B);
                 Assert.Equal(GameState.PlayingGame, g.State);
+
+                // X on the frame the spider walks off the sign still shows that sign.
+                Rectangle post = g.Global.signPosts[0].gamePos;
+                g.Pad.SetAxis(VirtualPad.LeftX, 1);
+                while ((int)(g.Spider.position.X + g.Spider.speed.X + 0.12f) - 15 < post.Right)
+                    g.Frame();
+                g.Press(VirtualPad.X);
+                g.Pad.SetAxis(VirtualPad.LeftX, 0);
+                Assert.False(g.Spider.rectangle.Intersects(post));
+                Assert.Equal(GameState.GameSign, g.State);
+                Assert.Equal(0, g.Spider.selectedsign);
+                g.Press(VirtualPad.B);
 
                 g.Press(VirtualPad.Start);
                 g.Choose(MenuChoiceTypes.Signs);

@@ -84,6 +84,16 @@ namespace Flycatcher.Tests
                 Assert.True(g.Global.signPosts[0].read);
             }, saves);
 
+            // A profile with no save of its own still reads the scoreboards that others saved.
+            File.Delete(options);
+            File.WriteAllLines(Path.Combine(saves, "YourGame_Save", "FlyCatcher_Scores"), new[] { "1000", "Other" }.Concat(Enumerable.Repeat(new[] { "0", "_" }, 609).SelectMany(pair => pair)));
+            GameHost.Play(g =>
+            {
+                g.StartToMainMenu();
+                Assert.Equal(1000, g.Global.highScores[0]);
+                Assert.Equal("Other", g.Global.userNames[0]);
+            }, saves);
+
             // A cut-short save does not hold the game on the splash screen.
             File.WriteAllLines(options, lines.Take(10));
             GameHost.Play(g =>

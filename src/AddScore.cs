@@ -66,7 +66,7 @@ namespace Flycatcher
 
                 // The total text is refreshed only while this level's total exceeds the global
                 // total, but it is re-centred every time.
-                if (level.totalScore > level.@global.totalScore)
+                if (level.totalScore > level.global.totalScore)
                 {
                     level.totalScoreString = level.totalScore.ToString();
                 }

@@ -192,7 +192,7 @@ namespace Flycatcher
         private void CheckSigns()
         {
             // The sign being read stays selected until the player returns to the level.
-            if (level.@global.gameState == GameState.GameSign)
+            if (level.global.gameState == GameState.GameSign)
             {
                 return;
             }
@@ -200,11 +200,11 @@ namespace Flycatcher
             selectedsign = -1;
             foreach (int i in level.signsOnLevel)
             {
-                level.@global.signPosts[i].nearPlayer = false;
-                if (rectangle.Intersects(level.@global.signPosts[i].gamePos))
+                level.global.signPosts[i].nearPlayer = false;
+                if (rectangle.Intersects(level.global.signPosts[i].gamePos))
                 {
                     selectedsign = i;
-                    level.@global.signPosts[i].nearPlayer = true;
+                    level.global.signPosts[i].nearPlayer = true;
                 }
             }
         }
@@ -442,7 +442,7 @@ namespace Flycatcher
             if ((currentPadState.ThumbSticks.Left.Y > 0.3f && previousPadState.ThumbSticks.Left.Y <= 0.3f || (currentPadState.Buttons.RightStick == ButtonState.Pressed && previousPadState.Buttons.RightStick == ButtonState.Released)||(currentPadState.Buttons.A == ButtonState.Pressed && previousPadState.Buttons.A == ButtonState.Released)||(currentPadState.DPad.Up == ButtonState.Pressed && previousPadState.DPad.Up== ButtonState.Released)) && onGround == true)
             {
                 speed.Y -= 3.2f;
-                level.@global.PlayJump();
+                level.global.PlayJump();
             }
             //zoom input
             if (currentPadState.Buttons.LeftShoulder == ButtonState.Pressed)
@@ -451,8 +451,8 @@ namespace Flycatcher
                 // to 3.
                 zoom = farZoom;
                 zoomedOut = true;
-                level.@global.musicPitch = 0;
-                level.@global.UpdateMusic();
+                level.global.musicPitch = 0;
+                level.global.UpdateMusic();
             }
             if (currentPadState.Buttons.LeftShoulder == ButtonState.Released)
             {
@@ -470,8 +470,8 @@ namespace Flycatcher
                 if (zoom > 2.5f)
                 {
                     zoom -= 0.05f;
-                    level.@global.musicPitch += 10;
-                    level.@global.UpdateMusic();
+                    level.global.musicPitch += 10;
+                    level.global.UpdateMusic();
                     zoom = MathHelper.Clamp(zoom, 2.5f, farZoom);
                 }
 
@@ -482,8 +482,8 @@ namespace Flycatcher
             if (currentPadState.Triggers.Left < 0.3f && slowDown == true)
             {
                 zoom += 0.05f;
-                level.@global.musicPitch -= 10;
-                level.@global.UpdateMusic();
+                level.global.musicPitch -= 10;
+                level.global.UpdateMusic();
                 speedAdjust = 1f;
                 slowDown = false;
             }
@@ -493,8 +493,8 @@ namespace Flycatcher
                 if (zoom > 2.5f)
                 {
                     zoom -= 0.05f;
-                    level.@global.musicPitch += 10;
-                    level.@global.UpdateMusic();
+                    level.global.musicPitch += 10;
+                    level.global.UpdateMusic();
                     zoom = MathHelper.Clamp(zoom, 2.5f, farZoom);
                 }
 
@@ -504,8 +504,8 @@ namespace Flycatcher
                 {
                     slowDown = false;
                     zoom += 0.05f;
-                    level.@global.musicPitch -= 10;
-                    level.@global.UpdateMusic();
+                    level.global.musicPitch -= 10;
+                    level.global.UpdateMusic();
                     speedAdjust = 1f;
                 }
             }
@@ -516,8 +516,8 @@ namespace Flycatcher
                 if (zoom < 3f)
                 {
                     zoom += 0.05f;
-                    level.@global.musicPitch -= 10;
-                    level.@global.UpdateMusic();
+                    level.global.musicPitch -= 10;
+                    level.global.UpdateMusic();
                     zoom = MathHelper.Clamp(zoom, 2.5f, 3f);
                 }
             }
@@ -531,10 +531,10 @@ namespace Flycatcher
         }
         private void Viewsign()
         {
-            level.@global.signPosts[selectedsign].read = true;
-            level.@global.signRead[selectedsign] = true;
-            level.@global.signPosts[selectedsign].sourceSign = level.@global.signPosts[selectedsign].GetSourceRect();
-            level.@global.gameState = GameState.GameSign;
+            level.global.signPosts[selectedsign].read = true;
+            level.global.signRead[selectedsign] = true;
+            level.global.signPosts[selectedsign].sourceSign = level.global.signPosts[selectedsign].GetSourceRect();
+            level.global.gameState = GameState.GameSign;
         }
 
         /// <summary>
@@ -874,7 +874,7 @@ namespace Flycatcher
             {
                 if (tile.rectangle.Intersects(rectangle))
                 {
-                    level.@global.PlayDead();
+                    level.global.PlayDead();
                     spiderState = SpiderState.dying;
                     deathState = "burnt";
                 }
@@ -884,7 +884,7 @@ namespace Flycatcher
             {
                 if (tile.rectangle.Contains(new Point(rectangle.Center.X, rectangle.Center.Y)))
                 {
-                    level.@global.PlayDead();
+                    level.global.PlayDead();
                     spiderState = SpiderState.dying;
                     deathState = "drowned";
                 }
@@ -894,7 +894,7 @@ namespace Flycatcher
             {
                 if (tile.rectangle.Intersects(rectangle))
                 {
-                    level.@global.PlayDead();
+                    level.global.PlayDead();
                     spiderState = SpiderState.dying;
                     deathState = "gassed";
                 }
@@ -904,7 +904,7 @@ namespace Flycatcher
             {
                 if (gasCloud.rectangle.Intersects(rectangle))
                 {
-                    level.@global.PlayDead();
+                    level.global.PlayDead();
                     spiderState = SpiderState.dying;
                     deathState = "gassed";
                 }
@@ -919,8 +919,8 @@ namespace Flycatcher
                 {
                     if (tile.rectangle.Contains(new Point(rectangle.Center.X, rectangle.Center.Y)))
                     {
-                        level.@global.StopBuzz();
-                        level.@global.gameState = GameState.LevelComplete;
+                        level.global.StopBuzz();
+                        level.global.gameState = GameState.LevelComplete;
                     }
                 }
             }

@@ -1680,10 +1680,10 @@ namespace Flycatcher
                         spriteBatch.Draw(wings, enemy.drawnPosition, wingRect[enemy.wingInt], Color.White * 0.5f);
                         break;
                     case EnemyTypes.Ant:
-                        foreach (Particle particle1 in enemy.emitter.particles)
+                        foreach (Particle particle in enemy.emitter.particles)
                         {
-                            spriteBatch.Draw(particle1.texture, particle1.pos, null, particle1.colour, particle1.rotation,
-                            particle1.centre, particle1.scale, SpriteEffects.None, particle1.layer);
+                            spriteBatch.Draw(particle.texture, particle.pos, null, particle.colour, particle.rotation,
+                            particle.centre, particle.scale, SpriteEffects.None, particle.layer);
                         }
                         spriteBatch.Draw(fireBody, enemy.drawnPosition, Color.White);
                         spriteBatch.Draw(wings, enemy.drawnPosition, wingRect[enemy.wingInt], Color.White * 0.5f);
@@ -1697,10 +1697,10 @@ namespace Flycatcher
                         spriteBatch.Draw(wings, enemy.drawnPosition, wingRect[enemy.wingInt], Color.White * 0.5f);
                         break;
                     case EnemyTypes.Hornet:
-                        foreach (Particle particle2 in enemy.emitter.particles) //Particles emitted by the hornet.
+                        foreach (Particle particle in enemy.emitter.particles) //Particles emitted by the hornet.
                         {
-                            spriteBatch.Draw(particle2.texture, particle2.pos, null, particle2.colour, particle2.rotation,
-                            particle2.centre, particle2.scale, SpriteEffects.None, particle2.layer);
+                            spriteBatch.Draw(particle.texture, particle.pos, null, particle.colour, particle.rotation,
+                            particle.centre, particle.scale, SpriteEffects.None, particle.layer);
                         }
                         spriteBatch.Draw(hornetBody, enemy.drawnPosition, Color.White);
                         spriteBatch.Draw(wings, enemy.drawnPosition, wingRect[enemy.wingInt], Color.White * 0.5f);
@@ -1738,7 +1738,6 @@ namespace Flycatcher
         //draws the spider player.
         private void DrawSpider()
         {
-            Legs[] legs;
             // Facing right draws legs 3 pixels further left than facing left, to line up with the
             // unflipped body.
             if (level.player.spiderState == SpiderState.standing || level.player.spiderState == SpiderState.walking
@@ -1748,20 +1747,16 @@ namespace Flycatcher
                     //otherwise it is flipped.
                 {
                     spriteBatch.Draw(spiderBody, level.player.drawRectangle, Color.White);
-                    legs = level.player.legs;
-                    for (int i = 0; i < legs.Length; i++)
+                    foreach (Legs leg in level.player.legs)
                     {
-                        Legs leg = legs[i];
                         spriteBatch.Draw(legTiles, new Vector2(level.player.position.X + leg.legPos.X - 3, level.player.position.Y + leg.legPos.Y), level.player.legRects[leg.legNum], Color.White);
                     }
                 }
                 else
                 {
                     spriteBatch.Draw(spiderBody, level.player.drawRectangle, null, Color.White, 0, new Vector2(0, 0), SpriteEffects.FlipHorizontally, 0);
-                    legs = level.player.legs;
-                    for (int i = 0; i < legs.Length; i++)
+                    foreach (Legs leg in level.player.legs)
                     {
-                        Legs leg = legs[i];
                         spriteBatch.Draw(legTiles, new Vector2(level.player.position.X + leg.legPos.X, level.player.position.Y + leg.legPos.Y), level.player.legRects[leg.legNum], Color.White);
                         //draws the player's legs.
                     }
@@ -1783,10 +1778,8 @@ namespace Flycatcher
             if (level.player.spiderState == SpiderState.dying || level.player.spiderState == SpiderState.dead)
             {
                 spriteBatch.Draw(spiderBody, level.player.drawRectangle, Color.White);
-                legs = level.player.legs;
-                for (int i = 0; i < legs.Length; i++)
+                foreach (Legs leg in level.player.legs)
                 {
-                    Legs leg = legs[i];
                     spriteBatch.Draw(legTiles, new Vector2(level.player.position.X + leg.legPos.X - 3, level.player.position.Y + leg.legPos.Y), level.player.legRects[leg.legNum], Color.White);
                 }
             }
@@ -1822,47 +1815,40 @@ namespace Flycatcher
                     particle.centre, particle.scale, SpriteEffects.None, particle.layer);
                 }
             }
-            Tile[,] tilearray = level.tiles;
-            int upperXbound = tilearray.GetUpperBound(0);
-            int upperYbound = tilearray.GetUpperBound(1);
-            for (int i = tilearray.GetLowerBound(0); i <= upperXbound; i++)
+            foreach (Tile tile in level.tiles)
             {
-                for (int j = tilearray.GetLowerBound(1); j <= upperYbound; j++)
+                if (tile.tileType == Tiletype.Cloud)
                 {
-                    Tile tile = tilearray[i, j];
-                    if (tile.tileType == Tiletype.Cloud)
+                    spriteBatch.Draw(cloudTile, tile.rectangle, tile.tileColour); //draws the cloud tiles, not the emmitted particles.
+                }
+                if (tile.tileType == Tiletype.WaterPool)
+                {
+                    if (tile.firstWater)
                     {
-                        spriteBatch.Draw(cloudTile, tile.rectangle, tile.tileColour); //draws the cloud tiles, not the emmitted particles.
+                        spriteBatch.Draw(waves[0], tile.drawRectangle, level.waveRects[0], Color.White);
+                        spriteBatch.Draw(waves[1], tile.drawRectangle, level.waveRects[2], Color.White);
+                        spriteBatch.Draw(waves[2], tile.drawRectangle, level.waveRects[4], Color.White);
                     }
-                    if (tile.tileType == Tiletype.WaterPool)
+                    else if (!tile.firstWater)
                     {
-                        if (tile.firstWater)
-                        {
-                            spriteBatch.Draw(waves[0], tile.drawRectangle, level.waveRects[0], Color.White);
-                            spriteBatch.Draw(waves[1], tile.drawRectangle, level.waveRects[2], Color.White);
-                            spriteBatch.Draw(waves[2], tile.drawRectangle, level.waveRects[4], Color.White);
-                        }
-                        else if (!tile.firstWater)
-                        {
-                            spriteBatch.Draw(waves[0], tile.drawRectangle, level.waveRects[1], Color.White);
-                            spriteBatch.Draw(waves[1], tile.drawRectangle, level.waveRects[3], Color.White);
-                            spriteBatch.Draw(waves[2], tile.drawRectangle, level.waveRects[5], Color.White);
-                        }
-                        //loads up the wave tiles
+                        spriteBatch.Draw(waves[0], tile.drawRectangle, level.waveRects[1], Color.White);
+                        spriteBatch.Draw(waves[1], tile.drawRectangle, level.waveRects[3], Color.White);
+                        spriteBatch.Draw(waves[2], tile.drawRectangle, level.waveRects[5], Color.White);
                     }
-                    if (tile.tileType == Tiletype.Ledge)
-                    {
-                        spriteBatch.Draw(grassTile[tile.tileVar], tile.drawRectangle, Color.White);
-                        //similarly, we are draing the land (e.g. the ledges that do not just mean falling in water)
-                    }
-                    if (tile.tileType == Tiletype.Ground)
-                    {
-                        spriteBatch.Draw(groundTile, tile.rectangle, Color.White);
-                    }
-                    if (tile.tileType == Tiletype.Base || tile.tileType == Tiletype.Peg || tile.tileType == Tiletype.Tree || tile.tileType == Tiletype.FirePeg)
-                    {
-                        spriteBatch.Draw(treeTile, tile.drawRectangle, tile.sourceRectangle, Color.White);
-                    }
+                    //loads up the wave tiles
+                }
+                if (tile.tileType == Tiletype.Ledge)
+                {
+                    spriteBatch.Draw(grassTile[tile.tileVar], tile.drawRectangle, Color.White);
+                    //similarly, we are draing the land (e.g. the ledges that do not just mean falling in water)
+                }
+                if (tile.tileType == Tiletype.Ground)
+                {
+                    spriteBatch.Draw(groundTile, tile.rectangle, Color.White);
+                }
+                if (tile.tileType == Tiletype.Base || tile.tileType == Tiletype.Peg || tile.tileType == Tiletype.Tree || tile.tileType == Tiletype.FirePeg)
+                {
+                    spriteBatch.Draw(treeTile, tile.drawRectangle, tile.sourceRectangle, Color.White);
                 }
             }
             foreach (Tile tile in level.exitTiles)

@@ -641,14 +641,12 @@ namespace Flycatcher
         public void CheckRopeAttachment()
         {
             bool hitSomething = false;
-            Tile obstacle;
 
             foreach (Vector2 point in player.rope.pointsonRope)
             {
                 foreach (Tile ledge in ledges)
                 {
-                    obstacle = ledge;
-                    if (obstacle.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
+                    if (ledge.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
                     {
                         // Skips the first four rope points so the rope cannot attach to a ledge
                         // right at the spider's end. The clamps keep each index in range on short
@@ -717,8 +715,7 @@ namespace Flycatcher
                 // web-fire effect at the touching point.
                 foreach (Tile fire in fireTiles)
                 {
-                    obstacle = fire;
-                    if (obstacle.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
+                    if (fire.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
                     {
                         levelemmitters.Add(new Emmitter(EmitterTypes.WebFire, point, this));
                         player.rope.ropeState = RopeState.retract;
@@ -729,8 +726,7 @@ namespace Flycatcher
 
                 foreach (Tile rain in rainTiles)
                 {
-                    obstacle = rain;
-                    if (obstacle.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
+                    if (rain.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
                     {
                         player.rope.ropeState = RopeState.retract;
                         hitSomething = true;
@@ -740,8 +736,7 @@ namespace Flycatcher
 
                 foreach (Tile water in waterTiles)
                 {
-                    obstacle = water;
-                    if (obstacle.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
+                    if (water.rectangle.Contains(new Point((int)point.X, (int)point.Y)))
                     {
                         player.rope.ropeState = RopeState.retract;
                         hitSomething = true;
@@ -764,10 +759,8 @@ namespace Flycatcher
             // elsewhere during the frame and drained after the loop.
             deadEnemies.Clear();
 
-            Enemy enemy;
-            foreach (Enemy e in enemies)
+            foreach (Enemy enemy in enemies)
             {
-                enemy = e;
                 enemy.UpdateEnemy();
 
                 // Any thread point inside an enemy's rectangle kills it. Hornets also stop the
@@ -802,9 +795,8 @@ namespace Flycatcher
                 }
             }
 
-            foreach (Enemy flenem in deadEnemies)
+            foreach (Enemy enemy in deadEnemies)
             {
-                enemy = flenem;
                 enemies.Remove(enemy);
             }
 
@@ -856,22 +848,19 @@ namespace Flycatcher
             // List cannot be changed while foreach walks it.
             deadScores.Clear();
 
-            AddScore mult;
-            foreach (AddScore a in addScores)
+            foreach (AddScore addScore in addScores)
             {
-                mult = a;
-                if (mult.alive)
+                if (addScore.alive)
                 {
-                    mult.UpdateScore();
+                    addScore.UpdateScore();
                 }
                 else
-                    deadScores.Add(mult);
+                    deadScores.Add(addScore);
             }
 
-            foreach (AddScore b in deadScores)
+            foreach (AddScore addScore in deadScores)
             {
-                mult = b;
-                addScores.Remove(mult);
+                addScores.Remove(addScore);
             }
         }
 

@@ -654,19 +654,15 @@ namespace Flycatcher
             deadParticles.Clear();
             foreach (Particle particle in particles)
             {
-                // newParticle is given the same reference when Particle is a class and a copy when
-                // it is a struct, and the removal below relies on that match.
-                Particle newParticle = particle;
-                newParticle.UpdateParticle();
-                if (newParticle.active == false)
+                particle.UpdateParticle();
+                if (particle.active == false)
                 {
-                    deadParticles.Add(newParticle);
+                    deadParticles.Add(particle);
                 }
             }
             foreach (Particle particle in deadParticles)
             {
-                Particle newParticle = particle;
-                particles.Remove(newParticle);
+                particles.Remove(particle);
             }
         }
     }

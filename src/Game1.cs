@@ -1073,8 +1073,8 @@ namespace Flycatcher
                     }
                     // Values are clamped to 0 to 100 after the change, so a value may briefly pass
                     // the range before UpdateMusic is called.
-                    global.musicVolume = (int)MathHelper.Clamp((float)global.musicVolume, 0f, 100f);
-                    global.soundVolume = (int)MathHelper.Clamp((float)global.soundVolume, 0f, 100f);
+                    global.musicVolume = (int)MathHelper.Clamp(global.musicVolume, 0f, 100f);
+                    global.soundVolume = (int)MathHelper.Clamp(global.soundVolume, 0f, 100f);
                     if (GamePad.GetState(whocontrols).Buttons.B == ButtonState.Pressed &&
                     previousGamePadState.Buttons.B == ButtonState.Released)
                     {
@@ -1112,8 +1112,8 @@ namespace Flycatcher
                             global.UpdateMusic();
                         }
                     }
-                    global.musicVolume = (int)MathHelper.Clamp((float)global.musicVolume, 0f, 100f);
-                    global.soundVolume = (int)MathHelper.Clamp((float)global.soundVolume, 0f, 100f);
+                    global.musicVolume = (int)MathHelper.Clamp(global.musicVolume, 0f, 100f);
+                    global.soundVolume = (int)MathHelper.Clamp(global.soundVolume, 0f, 100f);
                     if (GamePad.GetState(whocontrols).Buttons.B == ButtonState.Pressed &&
                     previousGamePadState.Buttons.B == ButtonState.Released)
                     {
@@ -1630,7 +1630,7 @@ namespace Flycatcher
             if (level.multiplier > 1)
             {
                 spriteBatch.Draw(whiteCircle, new Vector2(640, 130), null, level.multiplierColour, 0,
-                        new Vector2(40, 40), ((float)level.multiplierTime / 5000f), SpriteEffects.None, 0);
+                        new Vector2(40, 40), (level.multiplierTime / 5000f), SpriteEffects.None, 0);
                 DrawBlackOutline(level.multiplierString, level.multiplierPlace, font2);
 
             }

@@ -207,7 +207,7 @@ namespace Flycatcher
         {
 
             //keep the music pitch under 100 so cues dont cut off
-            musicPitch = (int)MathHelper.Clamp((float)musicPitch, 0f, 100f);
+            musicPitch = (int)MathHelper.Clamp(musicPitch, 0f, 100f);
 
 
             //update the music sliders
@@ -220,7 +220,7 @@ namespace Flycatcher
             }
 
             //keep the music pitch under 100 so cues dont cut off
-            musicPitch = (int)MathHelper.Clamp((float)musicPitch, 0f, 100f);
+            musicPitch = (int)MathHelper.Clamp(musicPitch, 0f, 100f);
 
 
             //update soudn effect sliders
@@ -252,7 +252,7 @@ namespace Flycatcher
             // With hornetDistance in the same units the caller uses, each 25 units of distance
             // lowers the volume by 1. For example, volume 50 at distance 500 gives 50 - 20 = 30,
             // and the result is kept within 0 to 100.
-            musicPitch = (int)MathHelper.Clamp((float)musicPitch, 0f, 100f);
+            musicPitch = (int)MathHelper.Clamp(musicPitch, 0f, 100f);
 
             buzzCue.SetVariable("CurrentGameSpeed", musicPitch);
             buzzCue.SetVariable("Volume", MathHelper.Clamp(soundVolume - hornetDistance / 25f, 0f, 100f));

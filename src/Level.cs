@@ -652,9 +652,9 @@ namespace Flycatcher
                         // right at the spider's end. The clamps keep each index in range on short
                         // ropes. With three points, the index for 3 clamps to 0 and the index for
                         // 2 clamps to 1.
-                        if (point != player.rope.pointsonRope[0] && point != player.rope.pointsonRope[(int)MathHelper.Clamp(1, 0, player.rope.pointsonRope.Count - 1)]
-                            && point != player.rope.pointsonRope[(int)MathHelper.Clamp(2, 0, player.rope.pointsonRope.Count - 2)]
-                            && point != player.rope.pointsonRope[(int)MathHelper.Clamp(3, 0, player.rope.pointsonRope.Count - 3)])
+                        if (point != player.rope.pointsonRope[0] && point != player.rope.pointsonRope[MathHelper.Clamp(1, 0, player.rope.pointsonRope.Count - 1)]
+                            && point != player.rope.pointsonRope[MathHelper.Clamp(2, 0, player.rope.pointsonRope.Count - 2)]
+                            && point != player.rope.pointsonRope[MathHelper.Clamp(3, 0, player.rope.pointsonRope.Count - 3)])
                         {
                             // The web mark is stored 3 pixels up and left of the hit point, and
                             // only once per position, so repeated hits on the same spot add no
@@ -961,7 +961,7 @@ namespace Flycatcher
                 // The countdown is scaled by the spider's speed adjustment, and the remaining time
                 // is held within 0 to 5000 ms.
                 multiplierTime -= (int)(gametime.ElapsedGameTime.Milliseconds * player.speedAdjust);
-                multiplierTime = (float)MathHelper.Clamp((float)multiplierTime, 0, 5000);
+                multiplierTime = MathHelper.Clamp(multiplierTime, 0, 5000);
                 // When the time runs out, the multiplier drops back to 1 and its text is
                 // refreshed.
                 if (multiplierTime <= 0)

@@ -297,7 +297,7 @@ namespace Flycatcher
 
 
             //make sure the menu doesnt wrp around the top or the botom
-            currentSelection = (int)MathHelper.Clamp(currentSelection, 0, menuChoices.Count - 1);
+            currentSelection = MathHelper.Clamp(currentSelection, 0, menuChoices.Count - 1);
             // The clamp comes before this line, so the highlight always lands on a valid index,
             // even after a step past either end.
             menuChoices[currentSelection].menuColour = Color.Yellow;
@@ -561,7 +561,7 @@ namespace Flycatcher
 
             // Left and right presses can still push the index past either end, so the index is
             // clamped here.
-            currentSign = (int)MathHelper.Clamp(currentSign, 0, 24);
+            currentSign = MathHelper.Clamp(currentSign, 0, 24);
 
             // A opens the chosen sign only once it has been read in a level. An unread sign stays
             // closed.
@@ -740,7 +740,7 @@ namespace Flycatcher
 
             // Levels run from 1 up to the highest unlocked level. Presses beyond either end are
             // undone here.
-            global.levelNum = (int)MathHelper.Clamp(global.levelNum, 1, global.highestLevel);
+            global.levelNum = MathHelper.Clamp(global.levelNum, 1, global.highestLevel);
         }
     }
 }

@@ -171,7 +171,7 @@ namespace Flycatcher
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 50);
                     // Adding π/2 turns the sprite square to the rope angle.
-                    rotation = (float)emitter.level.player.rope.angle + 1.57079633f;
+                    rotation = (float)emitter.level.player.rope.angle + MathHelper.PiOver2;
                     layer = 1;
                     texture = emitter.level.laser;
                     scale = (emitter.GetRandomInt(10, 20) / 40f);
@@ -207,7 +207,7 @@ namespace Flycatcher
                     break;
                 case ParticleTypes.spiderweb:
                     pos = new Vector2(emitter.pos.X + emitter.GetRandomInt(-20, 20), emitter.pos.Y + emitter.GetRandomInt(-20, 20));
-                    speed = new Vector2((float)emitter.GetRandomInt(-2, 2), (float)emitter.GetRandomInt(-2, 2));
+                    speed = new Vector2(emitter.GetRandomInt(-2, 2), emitter.GetRandomInt(-2, 2));
                     colour = Color.White;
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 50);
@@ -224,7 +224,7 @@ namespace Flycatcher
                     colour = new Color(emitter.GetRandomInt(0, 255), emitter.GetRandomInt(0, 255), emitter.GetRandomInt(0, 255));
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 120);
-                    rotation = (float)emitter.level.player.rope.angle + 1.57079633f;
+                    rotation = (float)emitter.level.player.rope.angle + MathHelper.PiOver2;
                     layer = 1;
                     texture = emitter.level.capturepart;
                     scale = emitter.GetRandomInt(15, 30) / 40f;
@@ -237,7 +237,7 @@ namespace Flycatcher
                     colour = new Color(emitter.GetRandomInt(0, 255), emitter.GetRandomInt(0, 255), emitter.GetRandomInt(0, 255));
                     active = true;
                     lifespan = emitter.GetRandomInt(30, 120);
-                    rotation = (float)emitter.level.player.rope.angle + 1.57079633f;
+                    rotation = (float)emitter.level.player.rope.angle + MathHelper.PiOver2;
                     layer = 1;
                     texture = emitter.level.capturepart;
                     scale = emitter.GetRandomInt(15, 30) / 20f;

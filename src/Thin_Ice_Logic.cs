@@ -678,20 +678,20 @@ namespace Flycatcher
             this.origin = origin;
             // Scales by 3/zoom, so a zoom of 3 is 1:1 and a larger zoom shows more of the world.
             // It then moves the origin to screen point (640,400).
-            camerTrans = Matrix.CreateScale(3f/(float)level.player.zoom, 3f / (float)level.player.zoom, 1)* Matrix.CreateTranslation(new Vector3(640, 400,0));
+            camerTrans = Matrix.CreateScale(3f/level.player.zoom, 3f / level.player.zoom, 1)* Matrix.CreateTranslation(new Vector3(640, 400,0));
             cameraInfo = Matrix.CreateTranslation(new Vector3(640, 400 , 0));
         }
         public void UpdateCamera(Vector2 change)
         {
             // World point `change` maps to screen (640,400) before the scale is applied.
             // cameraInfo does the same mapping without the zoom scale.
-            camerTrans = Matrix.CreateTranslation(-1*change.X,-1*change.Y,0)*Matrix.CreateScale(3f / (float)level.player.zoom, 3f / (float)level.player.zoom, 1) * Matrix.CreateTranslation(new Vector3(640, 400, 0));
+            camerTrans = Matrix.CreateTranslation(-1*change.X,-1*change.Y,0)*Matrix.CreateScale(3f / level.player.zoom, 3f / level.player.zoom, 1) * Matrix.CreateTranslation(new Vector3(640, 400, 0));
             cameraInfo = Matrix.CreateTranslation(-1 * change.X, -1 * change.Y, 0) * Matrix.CreateTranslation(new Vector3(640, 400, 0)); 
         }
         public void UpdateBackgroundCamera()
         {
             // Zooms the background about the screen point (640,400) with no scrolling.
-            camerTrans = Matrix.CreateTranslation(-640, -400, 0) * Matrix.CreateScale(3f / (float)level.player.zoom, 3f / (float)level.player.zoom, 1) * Matrix.CreateTranslation(new Vector3(640, 400, 0));
+            camerTrans = Matrix.CreateTranslation(-640, -400, 0) * Matrix.CreateScale(3f / level.player.zoom, 3f / level.player.zoom, 1) * Matrix.CreateTranslation(new Vector3(640, 400, 0));
         }
     }
     public class Signpost

@@ -71,6 +71,8 @@ namespace Flycatcher.Tests
                 // A hornet is caught only by the web that swinging from one peg across another spins.
                 g.StartLevel(31);
                 Enemy hornet = g.Level.enemies.Find(e => e.enemyType == EnemyTypes.Hornet);
+                // Kept out of the level while the web is spun, so it cannot sting the spider first.
+                g.Level.enemies.Remove(hornet);
                 Tile peg = g.Level.pegs[0];
                 Assert.True(g.Fire(new Vector2(peg.rectangle.Center.X, peg.rectangle.Center.Y), () => g.Spider.rope.pegged == peg));
                 g.Pad.SetAxis(VirtualPad.LeftX, 1);
@@ -86,6 +88,7 @@ namespace Flycatcher.Tests
                 g.WalkTo(middle.X);
                 int bugs = g.Level.totalBugs;
                 hornet.position = new Rectangle(middle.X - 20, 60, 40, 40);
+                g.Level.enemies.Add(hornet);
                 Assert.True(g.FramesUntil(() => hornet.enemyType == EnemyTypes.Dead, 120));
                 Assert.Equal(bugs - 1, g.Level.totalBugs);
                 Assert.False(g.Global.buzzCue.IsPlaying);

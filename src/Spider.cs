@@ -602,12 +602,12 @@ namespace Flycatcher
         }
 
         /// <summary>
-        /// Several ledges: a side is blocked only when exactly q (2) touching tiles extend past it,
+        /// Several ledges: a side is blocked only when exactly two touching tiles extend past it,
         /// as with a flat wall or floor seam.
         /// </summary>
         private void CheckCollisionLedges()
         {
-            int q = 2;
+            int blockingTileCount = 2;
             List<Tile> collideTiles = new List<Tile>();
             foreach (Tile tile in level.ledges)
             {
@@ -653,23 +653,23 @@ namespace Flycatcher
                 }
             }
 
-            if (counterArray[0] == q && speed.X < 0f)
+            if (counterArray[0] == blockingTileCount && speed.X < 0f)
             {
                 speed.X = 0f;
                 position.X = tileArray[0].rectangle.Right + 15;
             }
-            if (counterArray[1] == q && speed.Y < 0f)
+            if (counterArray[1] == blockingTileCount && speed.Y < 0f)
             {
                 speed.Y = 0f;
                 position.Y = tileArray[1].rectangle.Bottom + 15;
 
             }
-            if (counterArray[2] == q && speed.X > 0f)
+            if (counterArray[2] == blockingTileCount && speed.X > 0f)
             {
                 speed.X = 0f;
                 position.X = tileArray[2].rectangle.Left - 15;
             }
-            if (counterArray[3] == q && speed.Y > 0f)
+            if (counterArray[3] == blockingTileCount && speed.Y > 0f)
             {
                 speed.Y = 0f;
                 position.Y = tileArray[3].rectangle.Top - 15;

@@ -40,10 +40,10 @@ namespace Flycatcher
             this.container = new Rectangle(container.X - 30,container.Y -30,120,120);
             this.enemyType = enemyType;
             this.level = level;
-            GetColour();
+            GetInitialWingAndEmitter();
             GetInitialPosition();
         }
-        void GetColour()
+        void GetInitialWingAndEmitter()
         {
             switch (enemyType)
             {
@@ -103,7 +103,7 @@ namespace Flycatcher
                     position = nextPosition;
                     drawnPosition = new Rectangle(position.X - 10, position.Y, 40, 20);
                     // Only ants move their emitter here, and only after a move that is accepted.
-                    // Emitters exist only for ants and hornets, as set up in GetColour.
+                    // Emitters exist only for ants and hornets, as set up in GetInitialWingAndEmitter.
                     if (enemyType == EnemyTypes.Ant)
                     {
                         emitter.pos = new Vector2(position.Center.X, position.Center.Y);
